@@ -40,7 +40,7 @@ public class ChallengeLevelCtrl : MonoBehaviour
         iTween.Init(ScoreImage2.gameObject);
         iTween.Init(ScoreImage3.gameObject);
         iTween.Init(BasketballFrame.gameObject);
-        CYVETOPrefs.Init("PREFS_KEY_PLACEHOLDER");
+        CYVETOPrefs.Init("1993");
     }
 
     void OnEnable()
@@ -50,6 +50,7 @@ public class ChallengeLevelCtrl : MonoBehaviour
         BasketballFrame.transform.position = new Vector3(4.5f, 0, 0);
         ButtonCtrl.levelType = 2;
         challengeLevel = 1;
+        balltrigger.gameOver = false;
         // The level is loaded before the score is cleared, and both happen on every enable, so
         // reopening the panel always starts over at level 1.
         LoadLevel(1);

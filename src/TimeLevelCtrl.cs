@@ -44,6 +44,7 @@ public class TimeLevelCtrl : MonoBehaviour
 		// countdown twice.
 		GameEventCtrl.TimeLevelStart += Tween1;
 		gametime = 40.0f;
+		GameEventCtrl.gameOver = false;
 		timelevelScore = 0;
 		timelevelscoreText.text = timelevelScore.ToString("0");		
 		gameTime.text = gametime.ToString("00.0");
