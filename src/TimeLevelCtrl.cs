@@ -45,6 +45,7 @@ public class TimeLevelCtrl : MonoBehaviour
 		GameEventCtrl.TimeLevelStart += Tween1;
 		gametime = 40.0f;
 		GameEventCtrl.gameOver = false;
+		balltrigger.isLaunch = false;
 		timelevelScore = 0;
 		timelevelscoreText.text = timelevelScore.ToString("0");		
 		gameTime.text = gametime.ToString("00.0");

@@ -76,13 +76,14 @@ public class RoundRuleTests : GameTest
     }
 
     [Fact]
-    public void ChallengeTopThreeSurvivesATimedRoundInBetween()
+    public void AChallengeGameLeavesNoBallAndKeepsItsTopThreeAcrossATimedRound()
     {
         Launch(1);
         StartChallenge();
         Basket();
         Run("wait 2.1", "drag -3 0 0 3", "hit Floor", "wait 1.6", "tap PauseToTitle");
-        Run("tap TitleToLevelSelect", "tap SelectTimeLevel", "tap PauseToTitle");
+        Assert.DoesNotContain("Ball(Clone)", Run("tap TitleToLevelSelect", "tap SelectTimeLevel", "wait 0.2", "show"));
+        Run("tap PauseToTitle");
         StartChallenge();
         Assert.Contains("Top1  text \"3\"", Run("drag -3 0 0 3", "hit Floor", "wait 1.6", "show"));
     }
