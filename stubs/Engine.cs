@@ -263,21 +263,17 @@ namespace UnityEngine
         /// exception is logged and the frame goes on.</summary>
         internal static object Call(Component c, string name, object value)
         {
-            for (Type type = c.GetType(); type != null; type = type.BaseType)
+            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+            MethodInfo method = c.GetType().GetMethods(all).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == (value == null ? 0 : 1));
+            if (method != null)
             {
-                const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-                MethodInfo method = type.GetMethods(all).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == (value == null ? 0 : 1));
-                if (method != null)
+                try
                 {
-                    try
-                    {
-                        return method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, value == null ? null : new[] { value }, null);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogError(e);
-                        return null;
-                    }
+                    return method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, value == null ? null : new[] { value }, null);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
                 }
             }
             return null;
