@@ -55,7 +55,7 @@ public class BallSManage : MonoBehaviour
             fingertemp.gameObject.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             fingertemp.gameObject.transform.position = new Vector3(fingertemp.gameObject.transform.position.x + 0.1f, fingertemp.gameObject.transform.position.y - 0.1f, 0);
         }
-        if (Input.GetMouseButtonUp(0))
+        if (Input.GetMouseButtonUp(0) && fingertemp != null)
         {
             ismoveing = false;
           fingertemp.gameObject.SetActive(false);

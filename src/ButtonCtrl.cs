@@ -142,11 +142,16 @@ public class ButtonCtrl : MonoBehaviour
     }
     void OnEnable()
     {
-        // Handlers are added on every enable and never removed here, so each re-enable adds
-        // another call per event.
+        // Paired with the removal in OnDisable, so a re-enable or a scene load leaves one call per
+        // event.
         GameEventCtrl.GameOver += PlayingToGameOver;
         GameEventCtrl.GameOver2 += PlayingToGameOver2;
         ShowBGMusicButton();
+    }
+    void OnDisable()
+    {
+        GameEventCtrl.GameOver -= PlayingToGameOver;
+        GameEventCtrl.GameOver2 -= PlayingToGameOver2;
     }
     IEnumerator ResuleBGOpen()
     {

@@ -271,6 +271,7 @@ public class ChallengeLevelCtrl : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
+        GameEventCtrl.GameOver2 -= GameOver2;
         ShowTopScore(challengeLevelScore, CYVETOPrefs.GetInt("Top1_Challenge"), CYVETOPrefs.GetInt("Top2_Challenge"), CYVETOPrefs.GetInt("Top3_Challenge"));
     }
 

@@ -46,6 +46,7 @@ public class TimeLevelCtrl : MonoBehaviour
 		gametime = 40.0f;
 		GameEventCtrl.gameOver = false;
 		balltrigger.isLaunch = false;
+		balltrigger.gameOver = false;
 		timelevelScore = 0;
 		timelevelscoreText.text = timelevelScore.ToString("0");		
 		gameTime.text = gametime.ToString("00.0");

@@ -15,10 +15,12 @@ public class balltrigger : MonoBehaviour
     tk2dSpriteAnimator Net;
 
     /// <summary>
-    /// Paired with the removal in OnDisable, so re-enabling a ball does not add a second handler.
+    /// Paired with the removal in OnDisable, so re-enabling a ball does not add a second handler;
+    /// a reused ball starts its shot anew.
     /// </summary>
     private void OnEnable()
     {
+        readyToScore = isScore = leftOnce = false;
         GameEventCtrl.GameRecycle += GameRecycle;
         if (GameObject.Find("Net") != null)
         {
@@ -42,7 +44,7 @@ public class balltrigger : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         //当小球碰到左、右分界线
-        if (other.tag == "LeftPoint" || other.tag == "RightPoint" && !gameOver)
+        if ((other.tag == "LeftPoint" || other.tag == "RightPoint") && !gameOver)
         {
             //音效
             if (ButtonCtrl.levelType == 1)

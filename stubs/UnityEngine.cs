@@ -323,6 +323,11 @@ namespace UnityEngine
     {
         public void StartCoroutine(string methodName)
         {
+            // As in the engine, a destroyed script throws rather than start anything.
+            if (destroyed)
+            {
+                throw new InvalidOperationException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+            }
             Engine.StartRoutine(this, (System.Collections.IEnumerator)Engine.Call(this, methodName, null));
         }
 

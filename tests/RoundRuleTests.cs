@@ -66,6 +66,15 @@ public class RoundRuleTests : GameTest
     }
 
     [Fact]
+    public void AChallengeGameEndsAfterTheSceneLoadsAgain()
+    {
+        Launch(1);
+        host.Start(1);
+        StartChallenge();
+        Assert.Contains("ResultBG2", Run("drag -3 0 0 3", "hit Floor", "wait 1.6", "show"));
+    }
+
+    [Fact]
     public void ATimedRoundFromTheTitleAfterAFinishedOneEnds()
     {
         Launch(1);
@@ -76,13 +85,15 @@ public class RoundRuleTests : GameTest
     }
 
     [Fact]
-    public void AChallengeGameLeavesNoBallAndKeepsItsTopThreeAcrossATimedRound()
+    public void AChallengeGameLeavesNoBallNorGameOverAndKeepsItsTopThreeAcrossATimedRound()
     {
         Launch(1);
         StartChallenge();
         Basket();
         Run("wait 2.1", "drag -3 0 0 3", "hit Floor", "wait 1.6", "tap PauseToTitle");
         Assert.DoesNotContain("Ball(Clone)", Run("tap TitleToLevelSelect", "tap SelectTimeLevel", "wait 0.2", "show"));
+        Run("tap HelpToPlaying", "wait 4.1", "drag -3 0 0 3", "hit ScoreJudgeUp", "hit RightPoint", "hit ScoreJudgeDown");
+        Assert.Equal(2, TimeLevelCtrl.timelevelScore);
         Run("tap PauseToTitle");
         StartChallenge();
         Assert.Contains("Top1  text \"3\"", Run("drag -3 0 0 3", "hit Floor", "wait 1.6", "show"));
