@@ -216,7 +216,7 @@ public class ChallengeLevelCtrl : MonoBehaviour
         Top1 = CYVETOPrefs.GetInt("Top1_Challenge");
         Top2 = CYVETOPrefs.GetInt("Top2_Challenge");
         Top3 = CYVETOPrefs.GetInt("Top3_Challenge");
-        int top1, maxTop3Score, minTop12;
+        int maxTop3Score, minTop12;
         // Merges the new score into the stored top three; e.g. tops 50, 40, 30 with score 45 give
         // maxTop12 50, minTop12 40, maxTop3Score 45, so the result is 50, 45, 40.
         int maxTop12 = Mathf.Max(Top1, Top2);
@@ -224,8 +224,7 @@ public class ChallengeLevelCtrl : MonoBehaviour
         minTop12 = Mathf.Min(Top1, Top2);
         int minTop3Score = Mathf.Min(Top3, Score);
         maxTop3Score = Mathf.Max(Top3, Score);
-        top1 = Mathf.Max(maxTop12, maxTop3Score);
-        Top1 = top1;
+        Top1 = Mathf.Max(maxTop12, maxTop3Score);
         // One branch handles a stored leader that stays first, the other a new first place from
         // Score or Top3.
         if (maxTop12 >= maxTop3Score)
@@ -278,17 +277,14 @@ public class ChallengeLevelCtrl : MonoBehaviour
     public void PlayEffectMusicKuang()
     {
         EffectMusicController.Instance.Play(Ball_Kuang);
-        return;
     }
     public void PlayEffectMusicNet()
     {
         EffectMusicController.Instance.Play(Ball_Net);
-        return;
     }
     public void PlayEffectMusicFloor()
     {
         EffectMusicController.Instance.Play(Ball_Floor);
-        return;
     }
     private void BasketballFrameTween()
     {

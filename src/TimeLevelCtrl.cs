@@ -147,14 +147,12 @@ public class TimeLevelCtrl : MonoBehaviour
 		Top1 = CYVETOPrefs.GetInt("Top1_Time");
 		Top2 = CYVETOPrefs.GetInt("Top2_Time");
 		Top3 = CYVETOPrefs.GetInt("Top3_Time");
-		int NewTop1;
 		int maxTop1Top2 = Mathf.Max(Top1,Top2);
 		int MaxTop3Score;
 		int MinTop1Top2 = Mathf.Min(Top1,Top2);
 		int MinTop3Score = Mathf.Min(Top3,Score);
 		MaxTop3Score = Mathf.Max(Top3,Score);
-		NewTop1 = Mathf.Max(maxTop1Top2,MaxTop3Score);
-		Top1 = NewTop1;
+		Top1 = Mathf.Max(maxTop1Top2,MaxTop3Score);
 		if(maxTop1Top2>=MaxTop3Score)
 		{
 			if(MinTop1Top2>=MaxTop3Score)
