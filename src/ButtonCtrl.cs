@@ -128,7 +128,7 @@ public class ButtonCtrl : MonoBehaviour
     /// <summary>
     /// Hides every panel, then shows the one asked for, so only one is visible at a time.
     /// </summary>
-    void OpenBG(GameObject a)
+    void OpenBG(GameObject bg)
     {
         TitleBG.SetActive(false);
         StartBG.SetActive(false);
@@ -138,7 +138,7 @@ public class ButtonCtrl : MonoBehaviour
         SelectBG.SetActive(false);
         TimeLevel.SetActive(false);
         ChallengeLevel.SetActive(false);
-        a.SetActive(true);
+        bg.SetActive(true);
     }
     void OnEnable()
     {

@@ -170,21 +170,21 @@ public class ChallengeLevelCtrl : MonoBehaviour
 		}
 
     }
-    public void ShowScoreImage(int i)
+    public void ShowScoreImage(int score)
     {
         // Pause stays off for the two second popup so the level cannot be paused mid-transition.
         PauseButton.enabled = false;
-        if (i == 1)
+        if (score == 1)
         {
             ScoreImage1.SetActive(true);
             iTween.ScaleFrom(ScoreImage1.gameObject, new Vector3(0.5f, 0.5f, 1), 1.5f);
         }
-        if (i == 2)
+        if (score == 2)
         {
             ScoreImage2.SetActive(true);
             iTween.ScaleFrom(ScoreImage2.gameObject, new Vector3(0.5f, 0.5f, 1), 1.5f);
         }
-        if (i == 3)
+        if (score == 3)
         {
             ScoreImage3.SetActive(true);
             iTween.ScaleFrom(ScoreImage3.gameObject, new Vector3(0.5f, 0.5f, 1), 1.5f);

@@ -8,7 +8,7 @@ public class balltrigger : MonoBehaviour
     public static bool touchFloor = false;//碰地板
     bool readyToScore = false;
     bool isScore = false;//进了
-    bool leftOnce = false;
+    bool netHitOnce = false;
     public static int judge = 0;
     public static int score = 3;
 
@@ -20,7 +20,7 @@ public class balltrigger : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        readyToScore = isScore = leftOnce = false;
+        readyToScore = isScore = netHitOnce = false;
         GameEventCtrl.GameRecycle += GameRecycle;
         if (GameObject.Find("Net") != null)
         {
@@ -116,15 +116,15 @@ public class balltrigger : MonoBehaviour
             }
         }
         //撞网的动画效果
-        if (readyToScore == true && other.tag == "LeftNetTrigger" && leftOnce == false)
+        if (readyToScore == true && other.tag == "LeftNetTrigger" && netHitOnce == false)
         {
-            leftOnce = true;
+            netHitOnce = true;
             GetComponent<Rigidbody2D>().velocity *= 0.9f;
             Net.Play("Left");
         }
-        if (readyToScore == true && other.tag == "RightNetTrigger" && leftOnce == false)
+        if (readyToScore == true && other.tag == "RightNetTrigger" && netHitOnce == false)
         {
-            leftOnce = true;
+            netHitOnce = true;
             if (ButtonCtrl.levelType == 1)
             {
                 TimeLevelCtrl.Instance.PlayEffectMusicNet();
@@ -138,9 +138,9 @@ public class balltrigger : MonoBehaviour
 
             Net.Play("Right");
         }
-        if (readyToScore == true && other.tag == "MiddleNetTrigger" && leftOnce == false)
+        if (readyToScore == true && other.tag == "MiddleNetTrigger" && netHitOnce == false)
         {
-            leftOnce = true;
+            netHitOnce = true;
             GetComponent<Rigidbody2D>().velocity *= 0.9f;
             Net.Play("Middle");
         }
