@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, run as a player would through the example host.</summary>
+/// <summary>One test a job of the game, run as a player would through the example host.</summary>
 public class JobTests : GameTest
 {
     [Fact]
-    public void J1_LogoLoadsTheGameAfterTwoSeconds()
+    public void LogoLoadsTheGameAfterTwoSeconds()
     {
         Assert.Contains("scene 0 (Logo) loaded", Launch(0));
         Assert.DoesNotContain("scene 1", Run("wait 2.1"));
@@ -13,7 +13,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J2_BackgroundMusicLoopsAcrossLoadsAndRestartsOnlyForAnotherClip()
+    public void BackgroundMusicLoopsAcrossLoadsAndRestartsOnlyForAnotherClip()
     {
         Assert.Contains("sound BGMusic at volume 0.4, looping", Launch(1));
         BackgroundMusicController music = BackgroundMusicController.Instance;
@@ -25,7 +25,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J3_SoundSwitchMutesBothAndHoldsOnTheNextLaunch()
+    public void SoundSwitchMutesBothAndHoldsOnTheNextLaunch()
     {
         Launch(1);
         Assert.Contains("sprite 音乐关", Run("tap PlayTitleMusic", "show"));
@@ -40,7 +40,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J4_MenusShowOnePanelAndPauseStopsTime()
+    public void MenusShowOnePanelAndPauseStopsTime()
     {
         Launch(1);
         string select = Run("tap TitleToLevelSelect", "show");
@@ -66,7 +66,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J5_TimedRoundCountsDownScoresAndSavesTheTopThree()
+    public void TimedRoundCountsDownScoresAndSavesTheTopThree()
     {
         Launch(1);
         Assert.DoesNotContain("Ball(Clone)", Run("tap TitleToLevelSelect", "tap SelectTimeLevel", "tap HelpToPlaying", "wait 3.9", "show"));
@@ -87,7 +87,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J6_ChallengeRoundGoesOnAfterABasketAndEndsOnAMiss()
+    public void ChallengeRoundGoesOnAfterABasketAndEndsOnAMiss()
     {
         Launch(1);
         Assert.Contains("Ball(Clone)  position (-3, 0, 0)", StartChallenge() + Run("show"));
@@ -109,7 +109,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J7_FirstNetTriggerAfterScoreJudgeUpAnimatesAndSlowsTheBall()
+    public void FirstNetTriggerAfterScoreJudgeUpAnimatesAndSlowsTheBall()
     {
         Launch(1);
         StartChallenge();
@@ -121,7 +121,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J8_EffectsPlayAsOneShotsAtTheEffectsVolume()
+    public void EffectsPlayAsOneShotsAtTheEffectsVolume()
     {
         Launch(1);
         Run("tap TitleToLevelSelect", "tap SelectTimeLevel", "tap SelectChallengeLevel");
@@ -135,7 +135,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J9_ShareTextFollowsTheMode()
+    public void ShareTextFollowsTheMode()
     {
         Launch(1);
         Assert.Contains("share: 我发现一款很好玩的投篮游戏", Run("tap ShareButtonClick"));
@@ -148,14 +148,14 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_FeedbackCallsTheSdk()
+    public void FeedbackCallsTheSdk()
     {
         Launch(1);
         Assert.Contains("feedback opens", Run("tap FeedBack"));
     }
 
     [Fact]
-    public void J11_BackKeyExitsOnAndroidOnly()
+    public void BackKeyExitsOnAndroidOnly()
     {
         Launch(1);
         Application.platform = RuntimePlatform.LinuxPlayer;
@@ -166,7 +166,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_TitleDropsBallsWhileShownAndAFingerFollowsThePointer()
+    public void TitleDropsBallsWhileShownAndAFingerFollowsThePointer()
     {
         Launch(1);
         Run("wait 4.9");
@@ -186,7 +186,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_StartButtonRocksEveryFiveSeconds()
+    public void StartButtonRocksEveryFiveSeconds()
     {
         Launch(1);
         Run("wait 5");
@@ -196,7 +196,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_DemoSpinsAboutTheUpAxis()
+    public void DemoSpinsAboutTheUpAxis()
     {
         Launch(2);
         Assert.Contains("DemoObject  rotation (0, 4, 0)", Run("tap SpinLeft", "wait 1", "show"));
@@ -205,7 +205,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_DemoReloadStartsTheSceneAnew()
+    public void DemoReloadStartsTheSceneAnew()
     {
         Launch(2);
         string reloaded = Run("tap SpinLeft", "wait 1", "tap Reload", "wait 1", "show");
@@ -214,7 +214,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_PrefixedPrefsWorkOnlyAfterInit()
+    public void PrefixedPrefsWorkOnlyAfterInit()
     {
         Launch(1);
         CYVETOPrefs.SetInt("Top1_Time", 4);
@@ -231,7 +231,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_SettingsStartOnAndReviewTurnsOnOnce()
+    public void SettingsStartOnAndReviewTurnsOnOnce()
     {
         Launch(0);
         PlayerPrefsController settings = PlayerPrefsController.Instance;
